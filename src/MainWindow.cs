@@ -38,6 +38,8 @@ namespace DataVault
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.plaintextXMLToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.plaintextToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -108,6 +110,8 @@ namespace DataVault
             this.toolStripSeparator2,
             this.saveToolStripMenuItem,
             this.saveAsToolStripMenuItem,
+            this.plaintextXMLToolStripMenuItem,
+            this.plaintextToolStripMenuItem,
             this.toolStripSeparator1,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
@@ -163,6 +167,20 @@ namespace DataVault
             this.saveAsToolStripMenuItem.Size = new System.Drawing.Size(192, 22);
             this.saveAsToolStripMenuItem.Text = "Save &As";
             this.saveAsToolStripMenuItem.Click += new System.EventHandler(this.saveAsToolStripMenuItem_Click);
+            // 
+            // plaintextXMLToolStripMenuItem
+            // 
+            this.plaintextXMLToolStripMenuItem.Name = "plaintextXMLToolStripMenuItem";
+            this.plaintextXMLToolStripMenuItem.Size = new System.Drawing.Size(192, 22);
+            this.plaintextXMLToolStripMenuItem.Text = "&Export Plaintext XML";
+            this.plaintextXMLToolStripMenuItem.Click += new System.EventHandler(this.plaintextXMLToolStripMenuItem_Click);
+            // 
+            // plaintextToolStripMenuItem
+            // 
+            this.plaintextToolStripMenuItem.Name = "plaintextToolStripMenuItem";
+            this.plaintextToolStripMenuItem.Size = new System.Drawing.Size(192, 22);
+            this.plaintextToolStripMenuItem.Text = "&Import Plaintext XML";
+            this.plaintextToolStripMenuItem.Click += new System.EventHandler(this.plaintextToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 
@@ -623,6 +641,8 @@ namespace DataVault
         private System.Windows.Forms.ToolStripButton toolDeleteButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripMenuItem saveAsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem plaintextXMLToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem plaintextToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton passwordGeneratorBtn;
         private System.Windows.Forms.ToolStripButton toolOptionsButton;
         private System.Windows.Forms.Timer idleLockdownTimer;
@@ -998,7 +1018,7 @@ namespace DataVault
 				return;
 
             //enforce the 7 record per vault trial limit
-            if (vault.GetRecordCount() >= 8)
+            if (vault.GetRecordCount() >= 7)
             {
                 MessageBox.Show("Sorry, but you need to purchase the full version to create more than 7 records",
                     "Trial Limit", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -1096,6 +1116,9 @@ namespace DataVault
                     ListViewItem catItem = categoryList.Items.Add(item.Name, item.Name, item.ImageKey);
                     catItem.Tag = item;
                     catItem.ToolTipText = item.Description;
+
+                    foreach (Record record in item.Records)
+                        record.Category = item;
                 }
 
                 EnableVaultControls();
@@ -1130,6 +1153,7 @@ namespace DataVault
 			toolStripAddButton.Enabled = false;
 			toolSaveButton.Enabled = false;
             saveAsToolStripMenuItem.Enabled = false;
+            plaintextXMLToolStripMenuItem.Enabled = false;
             saveToolStripMenuItem.Enabled = false;
             closeToolStripMenuItem.Enabled = false;
 			deleteToolStripMenuItem.Enabled = false;
@@ -1145,6 +1169,7 @@ namespace DataVault
             toolStripAddButton.Enabled = true;
             toolSaveButton.Enabled = true;
             saveAsToolStripMenuItem.Enabled = true;
+            plaintextXMLToolStripMenuItem.Enabled = true;
             saveToolStripMenuItem.Enabled = true;
             closeToolStripMenuItem.Enabled = true;
             deleteToolStripMenuItem.Enabled = true;
@@ -1520,6 +1545,7 @@ namespace DataVault
                 ListViewItem item = categoryList.Items.Add(category.Name, category.Name, category.ImageKey);
                 item.ToolTipText = category.Description;
                 item.Tag = category;
+                VaultModified = true;
             }
         }
 
@@ -1602,6 +1628,7 @@ namespace DataVault
                     recordList.Items.Remove(recordList.SelectedItems[0]);
                     ListViewItem item = recordList.Items.Add(record.Title, record.ImageKey);
                     item.Tag = record;
+                    VaultModified = true;
                 }
             }
         }
