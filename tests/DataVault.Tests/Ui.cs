@@ -35,7 +35,10 @@ namespace DataVault.Tests
 
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, Any).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(name, Any) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, Any).GetValue(owner);
         }
 
         public static void Call(object owner, string method, params object[] args)
@@ -54,20 +57,38 @@ namespace DataVault.Tests
         }
 
         // Runs act; each step answers the next modal form (dialog or message box) that opens.
+        // A form that no step is left for, or whose step fails, is cancelled and fails the test.
         public static void Answer(Action act, params Action<Form>[] steps)
         {
             Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
             HashSet<Form> answered = new HashSet<Form>();
+            Exception failure = null;
             Timer timer = new Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                foreach (Form form in Application.OpenForms)
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
                 {
-                    if (form.Modal && form.Visible && !answered.Contains(form) && queue.Count != 0)
+                    Form form = Application.OpenForms[i];
+                    if (form.Modal && form.Visible && !answered.Contains(form))
                     {
                         answered.Add(form);
-                        queue.Dequeue()(form);
+                        Action<Form> step = queue.Count == 0 ? null : queue.Dequeue();
+                        // Posted, so that the timer runs on while the step waits on a form it opens
+                        form.BeginInvoke((MethodInvoker)delegate
+                        {
+                            try
+                            {
+                                if (step == null)
+                                    throw new InvalidOperationException("Unanswered " + form.GetType().Name + " " + form.Text);
+                                step(form);
+                            }
+                            catch (Exception e)
+                            {
+                                failure = failure ?? e;
+                                form.DialogResult = DialogResult.Cancel;
+                            }
+                        });
                         return;
                     }
                 }
@@ -81,6 +102,8 @@ namespace DataVault.Tests
             {
                 timer.Dispose();
             }
+            if (failure != null)
+                throw new InvalidOperationException("A step failed", failure);
             Assert.Empty(queue);
         }
 
