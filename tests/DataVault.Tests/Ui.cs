@@ -33,6 +33,44 @@ namespace DataVault.Tests
             return window;
         }
 
+        public static MainWindow NewVault(string password)
+        {
+            MainWindow window = Start();
+            Answer(() => Click(window, "newToolStripMenuItem"), NewPassword(password, password));
+            Select(window, "categoryList", "Default");
+            return window;
+        }
+
+        public static void AddRecord(MainWindow window, string title, string password)
+        {
+            Answer(() => Click(window, "recordToolStripMenuItem"), form =>
+            {
+                RecordDialogBox dlg = (RecordDialogBox)form;
+                dlg.TitleEditField.Text = title;
+                dlg.PasswordEditField.Text = password;
+                Press(form, "OK");
+            });
+        }
+
+        public static string[] Items(MainWindow window, string list)
+        {
+            ListView view = Field<ListView>(window, list);
+            string[] texts = new string[view.Items.Count];
+            for (int i = 0; i < texts.Length; i++)
+                texts[i] = view.Items[i].Text;
+            return texts;
+        }
+
+        public static ListViewItem Select(MainWindow window, string list, params string[] texts)
+        {
+            ListView view = Field<ListView>(window, list);
+            view.SelectedItems.Clear();
+            foreach (string text in texts)
+                view.FindItemWithText(text).Selected = true;
+            Application.DoEvents();
+            return view.SelectedItems[0];
+        }
+
         public static T Field<T>(object owner, string name)
         {
             Type type = owner.GetType();

@@ -6,43 +6,15 @@ namespace DataVault.Tests
 {
     public class VaultFileTests
     {
-        static MainWindow NewVault(string password)
-        {
-            MainWindow window = Ui.Start();
-            Ui.Answer(() => Ui.Click(window, "newToolStripMenuItem"), Ui.NewPassword(password, password));
-            return window;
-        }
-
-        static void AddRecord(MainWindow window, string title, string password)
-        {
-            Ui.Field<ListView>(window, "categoryList").Items[0].Selected = true;
-            Ui.Answer(() => Ui.Click(window, "recordToolStripMenuItem"), form =>
-            {
-                RecordDialogBox dlg = (RecordDialogBox)form;
-                dlg.TitleEditField.Text = title;
-                dlg.PasswordEditField.Text = password;
-                Ui.Press(form, "OK");
-            });
-        }
-
-        static string[] Items(MainWindow window, string list)
-        {
-            ListView view = Ui.Field<ListView>(window, list);
-            string[] texts = new string[view.Items.Count];
-            for (int i = 0; i < texts.Length; i++)
-                texts[i] = view.Items[i].Text;
-            return texts;
-        }
-
         [Fact]
         public void NewVaultIsSavedAndOpenedAgainWithItsPassword()
         {
             string file = Ui.Temp(".vlt");
-            using (MainWindow window = NewVault("secret"))
+            using (MainWindow window = Ui.NewVault("secret"))
             {
-                Assert.Equal(new[] { "Default" }, Items(window, "categoryList"));
+                Assert.Equal(new[] { "Default" }, Ui.Items(window, "categoryList"));
                 Assert.Equal("Untitled - Data Vault", window.Text);
-                AddRecord(window, "Mail", "pw1");
+                Ui.AddRecord(window, "Mail", "pw1");
 
                 Ui.Answer(() => Ui.Click(window, "saveToolStripMenuItem"), Ui.File(file));
                 Assert.Equal(Path.GetFileName(file) + " - Data Vault", window.Text);
@@ -53,8 +25,8 @@ namespace DataVault.Tests
             using (MainWindow window = Ui.Start())
             {
                 Ui.Answer(() => Ui.Click(window, "openVaultToolStripMenuItem"), Ui.File(file), Ui.Password("secret"));
-                Assert.Equal(new[] { "Default" }, Items(window, "categoryList"));
-                Assert.Equal(new[] { "Mail" }, Items(window, "recordList"));
+                Assert.Equal(new[] { "Default" }, Ui.Items(window, "categoryList"));
+                Assert.Equal(new[] { "Mail" }, Ui.Items(window, "recordList"));
                 Assert.Equal("pw1", ((Record)Ui.Field<ListView>(window, "recordList").Items[0].Tag).Password);
                 Assert.True(Ui.Field<ToolStripItem>(window, "saveToolStripMenuItem").Enabled);
                 Assert.Equal(file, Properties.Settings.Default.LastOpenVault);
@@ -65,14 +37,14 @@ namespace DataVault.Tests
         public void WrongPasswordIsRefused()
         {
             string file = Ui.Temp(".vlt");
-            using (MainWindow window = NewVault("secret"))
+            using (MainWindow window = Ui.NewVault("secret"))
                 Ui.Answer(() => Ui.Click(window, "saveAsToolStripMenuItem"), Ui.File(file));
 
             using (MainWindow window = Ui.Start())
             {
                 Ui.Answer(() => Ui.Click(window, "openVaultToolStripMenuItem"), Ui.File(file), Ui.Password("guess"),
                     Ui.Message("Incorrect Password"));
-                Assert.Empty(Items(window, "categoryList"));
+                Assert.Empty(Ui.Items(window, "categoryList"));
                 Assert.False(Ui.Field<ToolStripItem>(window, "saveToolStripMenuItem").Enabled);
             }
         }
@@ -81,7 +53,7 @@ namespace DataVault.Tests
         public void LastVaultOpensAtStartAndAMissingOneIsTold()
         {
             string file = Ui.Temp(".vlt");
-            using (MainWindow window = NewVault("secret"))
+            using (MainWindow window = Ui.NewVault("secret"))
                 Ui.Answer(() => Ui.Click(window, "saveAsToolStripMenuItem"), Ui.File(file));
 
             Properties.Settings.Default.AutoOpenLastVault = true;
@@ -102,9 +74,9 @@ namespace DataVault.Tests
         public void PlaintextExportImportsAgainWithRecordsInTheirCategory()
         {
             string file = Ui.Temp(".xml");
-            using (MainWindow window = NewVault("secret"))
+            using (MainWindow window = Ui.NewVault("secret"))
             {
-                AddRecord(window, "Bank", "pin");
+                Ui.AddRecord(window, "Bank", "pin");
                 Ui.Answer(() => Ui.Click(window, "plaintextXMLToolStripMenuItem"), Ui.File(file));
             }
             Assert.Contains("<Title>Bank</Title>", File.ReadAllText(file));
@@ -143,7 +115,7 @@ namespace DataVault.Tests
         public void ModifiedVaultIsOfferedForSavingBeforeNewOpenAndExit()
         {
             string file = Ui.Temp(".vlt");
-            MainWindow window = NewVault("secret");
+            MainWindow window = Ui.NewVault("secret");
             Ui.Answer(() => Ui.Click(window, "newToolStripMenuItem"),
                 Ui.Message("Do you want to save the current vault?", "Cancel"));
             Ui.Answer(() => Ui.Click(window, "openVaultToolStripMenuItem"),
