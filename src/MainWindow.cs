@@ -10,11 +10,12 @@ using System.Xml.Serialization;
 
 namespace DataVault
 {
-    public partial class MainWindow : Form
+    public partial class MainWindow : Form, IMessageFilter
     {
         Vault vault;
         bool vaultModified;
         bool onIdleActivated;
+        bool inputSinceIdle;
         ListViewItem lastSelectedCategory = null;
 
         protected override void Dispose(bool disposing)
@@ -1377,6 +1378,7 @@ namespace DataVault
             {
                 onIdleActivated = true;
                 Application.Idle += new EventHandler(Application_Idle);
+                Application.AddMessageFilter(this);
             }
         }
 
@@ -1386,6 +1388,7 @@ namespace DataVault
             {
                 onIdleActivated = false;
                 Application.Idle -= new EventHandler(Application_Idle);
+                Application.RemoveMessageFilter(this);
                 idleLockdownTimer.Enabled = false;
             }
         }
@@ -1402,12 +1405,22 @@ namespace DataVault
 
         private void Application_Idle(object sender, EventArgs e)
         {
-            if (Visible == true && vault != null)
+            // Mono raises Idle without pause, so the countdown restarts only after input
+            if (Visible == true && vault != null && (inputSinceIdle || !idleLockdownTimer.Enabled))
             {
+                inputSinceIdle = false;
                 idleLockdownTimer.Interval = Properties.Settings.Default.AutoLockdownTime * 1000 * 60;
                 idleLockdownTimer.Enabled = false;
                 idleLockdownTimer.Enabled = true;
             }
+        }
+
+        public bool PreFilterMessage(ref Message m)
+        {
+            // Keyboard (WM_KEYDOWN to WM_UNICHAR) and mouse (WM_MOUSEMOVE to WM_MOUSEHWHEEL) messages
+            if ((m.Msg >= 0x100 && m.Msg <= 0x109) || (m.Msg >= 0x200 && m.Msg <= 0x20E))
+                inputSinceIdle = true;
+            return false;
         }
 
         private void idleLockdownTimer_Tick(object sender, EventArgs e)

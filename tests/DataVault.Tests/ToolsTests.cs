@@ -122,13 +122,44 @@ namespace DataVault.Tests
                 Assert.False(tray.Visible);
 
                 window.WindowState = FormWindowState.Minimized;
-                for (int i = 0; i < 40 && window.Visible; i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
+                Run(1000);
                 Assert.False(window.Visible);
                 Assert.True(tray.Visible);
+            }
+        }
+
+        // Runs the message loop, which raises Application.Idle, for a while
+        static void Run(int milliseconds)
+        {
+            ApplicationContext context = new ApplicationContext();
+            Timer stop = new Timer();
+            stop.Interval = milliseconds;
+            stop.Tick += delegate { stop.Dispose(); context.ExitThread(); };
+            stop.Start();
+            Application.Run(context);
+        }
+
+        [Fact]
+        public void IdleCountdownRestartsOnInputAndRunsOutWithout()
+        {
+            using (MainWindow window = Ui.NewVault("pw"))
+            {
+                Ui.Call(window, "EnableIdleLockdown");
+                Timer timer = Ui.Field<Timer>(window, "idleLockdownTimer");
+                Run(100);
+                Assert.True(timer.Enabled);
+
+                timer.Interval = 100;
+                Message move = Message.Create(IntPtr.Zero, 0x200, IntPtr.Zero, IntPtr.Zero);
+                ((IMessageFilter)window).PreFilterMessage(ref move);
+                Run(300);
+                Assert.Equal(Properties.Settings.Default.AutoLockdownTime * 60000, timer.Interval);
+                Assert.True(window.Visible);
+
+                timer.Interval = 100;
+                Run(500);
+                Assert.False(window.Visible);
+                Ui.Call(window, "DisableIdleLockdown");
             }
         }
     }
