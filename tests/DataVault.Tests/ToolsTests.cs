@@ -122,9 +122,14 @@ namespace DataVault.Tests
                 Assert.False(tray.Visible);
 
                 window.WindowState = FormWindowState.Minimized;
-                Run(1000);
+                for (int i = 0; i < 40 && window.Visible; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
                 Assert.False(window.Visible);
                 Assert.True(tray.Visible);
+                tray.Visible = false;
             }
         }
 
