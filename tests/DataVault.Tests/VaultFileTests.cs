@@ -30,6 +30,10 @@ namespace DataVault.Tests
                 Assert.Equal("pw1", ((Record)Ui.Field<ListView>(window, "recordList").Items[0].Tag).Password);
                 Assert.True(Ui.Field<ToolStripItem>(window, "saveToolStripMenuItem").Enabled);
                 Assert.Equal(file, Properties.Settings.Default.LastOpenVault);
+
+                Ui.Click(window, "closeToolStripMenuItem");
+                Assert.Empty(Ui.Items(window, "categoryList"));
+                Assert.False(Ui.Field<ToolStripItem>(window, "saveToolStripMenuItem").Enabled);
             }
         }
 
@@ -125,10 +129,14 @@ namespace DataVault.Tests
             Assert.True(window.Visible);
             Assert.True(window.VaultModified);
 
+            Clipboard.SetText("copied password");
+            Properties.Settings.Default.PromptForClipboardClear = true;
             Ui.Answer(() => window.Close(),
-                Ui.Message("Vault is not saved, would you like to save before exiting?", "Yes"), Ui.File(file));
+                Ui.Message("Vault is not saved, would you like to save before exiting?", "Yes"), Ui.File(file),
+                Ui.Message("Clear Clipboard Contents?", "Yes"));
             Assert.True(window.IsDisposed);
             Assert.True(File.Exists(file));
+            Assert.False(Clipboard.ContainsText());
         }
     }
 }
