@@ -169,11 +169,6 @@ namespace DataVault.Tests
             }
         }
 
-        public static Action<Form> Reply(string button)
-        {
-            return form => Press(form, button);
-        }
-
         // Answers a message box with a button, after checking its text
         public static Action<Form> Message(string text, string button = "OK")
         {
