@@ -1141,6 +1141,23 @@ namespace DataVault
 
 		private void closeToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
+			if(VaultModified)
+			{
+				DialogResult res = MessageBox.Show("Do you want to save the current vault?", "Message", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+
+				if(res == DialogResult.Yes)
+				{
+					saveToolStripMenuItem_Click(sender, e);
+
+					if(VaultModified)
+						return;
+				}
+				else if(res == DialogResult.Cancel)
+				{
+					return;
+				}
+			}
+
 			categoryList.Clear();
 			recordList.Clear();
 			vault = null;

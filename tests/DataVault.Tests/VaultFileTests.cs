@@ -116,7 +116,7 @@ namespace DataVault.Tests
         }
 
         [Fact]
-        public void ModifiedVaultIsOfferedForSavingBeforeNewOpenAndExit()
+        public void ModifiedVaultIsOfferedForSavingBeforeNewOpenCloseAndExit()
         {
             string file = Ui.Temp(".vlt");
             MainWindow window = Ui.NewVault("secret");
@@ -124,6 +124,15 @@ namespace DataVault.Tests
                 Ui.Message("Do you want to save the current vault?", "Cancel"));
             Ui.Answer(() => Ui.Click(window, "openVaultToolStripMenuItem"),
                 Ui.Message("Do you want to save the current vault?", "Cancel"));
+            Ui.Answer(() => Ui.Click(window, "closeToolStripMenuItem"),
+                Ui.Message("Do you want to save the current vault?", "Cancel"));
+            Assert.Equal(new[] { "Default" }, Ui.Items(window, "categoryList"));
+            using (MainWindow other = Ui.NewVault("pw"))
+            {
+                Ui.Answer(() => Ui.Click(other, "closeToolStripMenuItem"),
+                    Ui.Message("Do you want to save the current vault?", "No"));
+                Assert.Empty(Ui.Items(other, "categoryList"));
+            }
             Ui.Answer(() => Ui.Click(window, "exitToolStripMenuItem"),
                 Ui.Message("Vault is not saved, would you like to save before exiting?", "Cancel"));
             Assert.True(window.Visible);
