@@ -1096,6 +1096,9 @@ namespace DataVault
 
         private void plaintextToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
+            if (!OfferToSaveVault())
+                return;
+
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Filter = "XML Files (*.xml)|*.xml|All Files (*.*)|*.*";
 
@@ -1141,28 +1144,34 @@ namespace DataVault
 
 		private void closeToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			if(VaultModified)
-			{
-				DialogResult res = MessageBox.Show("Do you want to save the current vault?", "Message", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-
-				if(res == DialogResult.Yes)
-				{
-					saveToolStripMenuItem_Click(sender, e);
-
-					if(VaultModified)
-						return;
-				}
-				else if(res == DialogResult.Cancel)
-				{
-					return;
-				}
-			}
+			if(!OfferToSaveVault())
+				return;
 
 			categoryList.Clear();
 			recordList.Clear();
 			vault = null;
 			vaultModified = false;
 			DisableVaultControls();
+		}
+
+		// Asks to save a modified vault; false when the user cancels or leaves the save dialog
+		private bool OfferToSaveVault()
+		{
+			if(VaultModified)
+			{
+				DialogResult res = MessageBox.Show("Do you want to save the current vault?", "Message", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+
+				if(res == DialogResult.Yes)
+				{
+					saveToolStripMenuItem_Click(this, EventArgs.Empty);
+					return !VaultModified;
+				}
+				else if(res == DialogResult.Cancel)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		private void DisableVaultControls()

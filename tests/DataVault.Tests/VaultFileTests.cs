@@ -82,6 +82,10 @@ namespace DataVault.Tests
             {
                 Ui.AddRecord(window, "Bank", "pin");
                 Ui.Answer(() => Ui.Click(window, "plaintextXMLToolStripMenuItem"), Ui.File(file));
+                Ui.AddRecord(window, "Card", "1234");
+                Ui.Answer(() => Ui.Click(window, "plaintextToolStripMenuItem"),
+                    Ui.Message("Do you want to save the current vault?", "Cancel"));
+                Assert.Equal(new[] { "Bank", "Card" }, Ui.Items(window, "recordList"));
             }
             Assert.Contains("<Title>Bank</Title>", File.ReadAllText(file));
 
